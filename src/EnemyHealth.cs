@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class EnemyHealth : MonoBehaviour {
+
+	public int health;
+
+	public GameObject parent;
+	public GameObject explosion;
+
+	void Start () {
+	
+	}
+	
+
+	void Update () {
+
+		if (health <= 0) {
+			GameObject explode;
+		
+			explode = Instantiate(explosion, gameObject.transform.position, Quaternion.identity) as GameObject;
+			Destroy(parent);
+		}
+	}
+}

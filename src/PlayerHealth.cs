@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class PlayerHealth : MonoBehaviour {
+
+	public static int BITBOTHEALTH;
+	public GUIStyle betterFont;
+
+	void Start () 
+	{
+		BITBOTHEALTH = 100;
+
+	}
+
+	void OnGUI() 
+	{
+	}
+}
