@@ -30,7 +30,7 @@ public static class Physics {
 
 	public static RaycastHit[] RaycastAll(Ray ray) => Cast(ray);
 
-	static IEnumerable<Collider> Colliders() => Engine.scene.SelectMany(g => g.components.OfType<Collider>()).ToList();
+	static List<Collider> Colliders() => Engine.scene.SelectMany(g => g.components.OfType<Collider>()).ToList();
 
 	static RaycastHit[] Cast(Ray ray) {
 		var hits = new List<RaycastHit>();
