@@ -21,14 +21,18 @@ static class Program {
 				foreach (var draw in GUI.draws) Console.WriteLine($"  {draw.texture?.name} {draw.rect} alpha {draw.color.a:F2}");
 				continue;
 			}
-			if (!int.TryParse(words[0], out int frames)) {
+			var mouse = Input.mousePosition;
+			bool typo = !int.TryParse(words[0], out int frames);
+			for (int i = 1; i < words.Length; i++) {
+				if (words[i] == "mouse" && i + 2 < words.Length) typo |= !float.TryParse(words[++i], out mouse.x) | !float.TryParse(words[++i], out mouse.y);
+				else Engine.keys.Add(words[i]);
+			}
+			if (typo) {
+				Engine.keys.Clear();
 				Console.WriteLine("a line is: FRAMES [keys held] [mouse X Y], or draws");
 				continue;
 			}
-			for (int i = 1; i < words.Length; i++) {
-				if (words[i] == "mouse" && i + 2 < words.Length) Input.mousePosition = new Vector3(float.Parse(words[++i]), float.Parse(words[++i]), 0);
-				else Engine.keys.Add(words[i]);
-			}
+			Input.mousePosition = mouse;
 			for (; frames > 0 && !Engine.quit; frames--, frame++) Engine.Frame(1 / 60f);
 			Engine.keys.Clear();
 			Console.WriteLine(Status(frame));
@@ -138,7 +142,7 @@ static class Program {
 		far.AddComponent<teleportCube>().destination = near;
 
 		var platform = Make("Platform", V(35.5f, -0.25f), V(5, 0.5f, 4), solid: true).AddComponent<movingPlatform>();
-		(platform.velx, platform.xtimeChange, platform.ytimeChange) = (0.45f, 120, 120);
+		(platform.velx, platform.xtimeChange) = (0.45f, 120);
 
 		var turret = Make("Turret", V(45, 1), V(1, 2, 2), "enemy", true);
 		var ai = turret.AddComponent<TurretAI>();

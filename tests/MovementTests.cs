@@ -79,7 +79,7 @@ public class MovementTests {
 	public void PlatformTurnsBackAndCarriesItsRider() {
 		New();
 		var platform = Make("Platform", 0, 0, solid: true, width: 4, height: 0.5f).AddComponent<movingPlatform>();
-		(platform.velx, platform.xtimeChange, platform.ytimeChange) = (6, 10, 1000);
+		(platform.velx, platform.xtimeChange) = (6, 10);
 		var bit = Make("Bit", 0, 0.75f, body: true);
 		Run(10);
 		Assert.Same(platform.transform, bit.transform.parent);

@@ -41,12 +41,12 @@ public class movingPlatform : MonoBehaviour {
 		xcounter++;
 		ycounter++;
 		
-		if(xcounter > xtimeChange)
+		if(xtimeChange != 0 && xcounter > xtimeChange)
 		{
 			velx = -velx;
 			xcounter %= xtimeChange;
 		}
-		if(ycounter > ytimeChange)
+		if(ytimeChange != 0 && ycounter > ytimeChange)
 		{
 			vely = -vely;
 			ycounter %= ytimeChange;
