@@ -41,26 +41,26 @@ public class badGuyControl : MonoBehaviour {
 		}
 
 		float dX;
-		float dY;
 		float dZ;
+		float dY;
 		
 		dX = bit.rigidbody.position.x - badGuy.rigidbody.position.x;
-		dY = bit.rigidbody.position.z - badGuy.rigidbody.position.z;
-		dZ = bit.rigidbody.position.y - badGuy.rigidbody.position.y + 1;
+		dZ = bit.rigidbody.position.z - badGuy.rigidbody.position.z;
+		dY = bit.rigidbody.position.y - badGuy.rigidbody.position.y + 1;
 
 		if (trackBot == 1) {
 			dX = bot.rigidbody.position.x - badGuy.rigidbody.position.x;
-			dY = bot.rigidbody.position.z - badGuy.rigidbody.position.z;
-			dZ = bot.rigidbody.position.y - badGuy.rigidbody.position.y + 1;
+			dZ = bot.rigidbody.position.z - badGuy.rigidbody.position.z;
+			dY = bot.rigidbody.position.y - badGuy.rigidbody.position.y + 1;
 		}
 		
 		Vector3 speed = badGuy.rigidbody.velocity;
 		
 		if (trackBit == 1 || trackBot == 1) {
 			
-			if (dZ > 0) {
+			if (dY > 0) {
 				badGuy.rigidbody.AddForce(new Vector3(0, 60, 0));
-			} else if (dZ < -10) {
+			} else if (dY < -10) {
 				badGuy.rigidbody.AddForce(new Vector3(0,-5 , 0));
 			}
 			
@@ -68,11 +68,11 @@ public class badGuyControl : MonoBehaviour {
 				badGuy.rigidbody.velocity = new Vector3(0, speed.y, speed.z);
 			}			
 			
-			if (dZ == 0) {
+			if (dY == 0) {
 				badGuy.rigidbody.velocity = new Vector3(speed.x, 0, speed.z);
 			}	
 			
-			if (dY == 0) {
+			if (dZ == 0) {
 				badGuy.rigidbody.velocity = new Vector3(speed.x, speed.y, 0 );
 			}
 			
@@ -83,10 +83,10 @@ public class badGuyControl : MonoBehaviour {
 				badGuy.rigidbody.AddForce(new Vector3(dX, 0, 0));
 			}
 			
-			if (speed.z * dY < 0) {
-				badGuy.rigidbody.AddForce(new Vector3(0, 0, 5*dY));
+			if (speed.z * dZ < 0) {
+				badGuy.rigidbody.AddForce(new Vector3(0, 0, 5*dZ));
 			} else if (speed.z < 20) {
-				badGuy.rigidbody.AddForce(new Vector3(0, 0, dY));
+				badGuy.rigidbody.AddForce(new Vector3(0, 0, dZ));
 			}
 			
 		}
