@@ -57,7 +57,7 @@ public class BulletMovement : MonoBehaviour {
 					Instantiate(explosion, gameObject.transform.position, Quaternion.identity);
 					Destroy(this.gameObject);
 					EnemyHealth health = hit.collider.gameObject.GetComponent<EnemyHealth>();
-					(health.health)--;
+					health.health--;
 				}
 			}
 		}

@@ -15,9 +15,7 @@ public class EnemyHealth : MonoBehaviour {
 	void Update () {
 
 		if (health <= 0) {
-			GameObject explode;
-		
-			explode = Instantiate(explosion, gameObject.transform.position, Quaternion.identity) as GameObject;
+			Instantiate(explosion, gameObject.transform.position, Quaternion.identity);
 			Destroy(parent);
 		}
 	}
