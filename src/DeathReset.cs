@@ -25,7 +25,6 @@ public class DeathReset : MonoBehaviour {
 		if(PlayerHealth.BITBOTHEALTH <= 0 && !dead) {
 			FadeTransition.state = 3;
 			dead = true;
-			FadeTransition.state = 3;
 			Instantiate(playerExplosion, Bit.transform.position, Quaternion.identity);
 			Instantiate(playerExplosion, Bot.transform.position, Quaternion.identity);
 		}
